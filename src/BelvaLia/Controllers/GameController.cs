@@ -95,15 +95,14 @@ namespace BelvaLia.Controllers
         }                                                  
 
         /// <summary>
-        /// The HUD removal and OnDestroyPlayer both use the player last passed to SetPlayer, not
-        /// the argument.
+        /// The HUD removal and OnDestroyPlayer both get the destroyed player, the argument.
         /// </summary>
         private void DestroyPlayer(AdventureBehaviour player)             
         {
             player.OnDestroyAction -= DestroyPlayer;                      // unsubscribe delegate from player
 
-            UiGameController.DeletePlayer(playerController);              // delete player from UIGameController
-            OnDestroyPlayer?.Invoke(playerController);     
+            UiGameController.DeletePlayer((PlayerController)player);      // delete player from UIGameController
+            OnDestroyPlayer?.Invoke((PlayerController)player);     
         }                                                   
     }
 }
