@@ -202,13 +202,13 @@ namespace BelvaLia.PhysicsModel
         }
 
         /// <summary>
-        /// Settings are replaced only when PhysicSettings is already non-null. An object of another
+        /// Settings are replaced only when the given settings are non-null. An object of another
         /// type is stored as null, and later settings access throws.
         /// </summary>
         public override void InitializeModel(Transform model, PhysicSettings settings) // set settings from contructor
         {
             base.InitializeModel(model);
-            if (PhysicSettings != null)               // if the Physics settings is not null
+            if (settings != null)                     // if the given settings are not null
             {
                 PhysicSettings = settings as HelicopterPhysicSettings;  // set settings (not check 'null'
             }
