@@ -16,7 +16,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Space, LeftControl, LeftShift, W, S, A, D, Q, E, R, F
+        Space, LeftControl, LeftShift, W, S, A, D, Q, E, R, F
     }
 
     public static class Input
