@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using BelvaLia.Controllers;
@@ -19,20 +18,35 @@ public static class Program
         for (string line; (line = Console.ReadLine()) != null;)
         {
             string[] parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (parts.Length != 2 || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)
-                || (parts[0] != "-" && !parts[0].Split(',').All(name => Enum.TryParse(name, out KeyCode _)))
-                || seconds < 0)
+            KeyCode[] keys = parts.Length == 2 ? Keys(parts[0]) : null;
+            if (keys == null || !float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds) || seconds < 0)
             {
                 Console.WriteLine($"skipped \"{line}\": expected KEYS SECONDS, such as Space,W 1.5 or - 2");
                 continue;
             }
-            KeyCode[] keys = parts[0] == "-" ? new KeyCode[0] : parts[0].Split(',').Select(Enum.Parse<KeyCode>).ToArray();
             Host.Hold(keys);
             Host.Run(seconds);
             Console.WriteLine(Screen(level));
         }
         Host.End();
         Console.WriteLine("scene ended | " + (level.Hud.FlightHUD.activeSelf ? "HUD shown" : "HUD hidden"));
+    }
+
+    /// <summary>
+    /// KeyCode names joined by commas, or - for none; null when a name is not a key.
+    /// </summary>
+    private static KeyCode[] Keys(string names)
+    {
+        string[] split = names == "-" ? new string[0] : names.Split(',');
+        KeyCode[] keys = new KeyCode[split.Length];
+        for (int i = 0; i < split.Length; i++)
+        {
+            if (!Enum.TryParse(split[i], out keys[i]))
+            {
+                return null;
+            }
+        }
+        return keys;
     }
 
     private static string Screen(Level level)
