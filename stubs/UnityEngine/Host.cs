@@ -87,7 +87,7 @@ namespace UnityEngine.SceneManagement
                     Advance(routine);
                 }
             }
-            foreach (Animator animator in Active().SelectMany(g => g.components).OfType<Animator>().Where(a => a.enabled).ToList())
+            foreach (Animator animator in All<Animator>().Where(a => a.enabled))
             {
                 animator.Play(Time.deltaTime);
             }
@@ -135,9 +135,17 @@ namespace UnityEngine.SceneManagement
             return objects.Where(g => g.activeInHierarchy).ToList();
         }
 
+        /// <summary>
+        /// The components of type T on active objects in the scene.
+        /// </summary>
+        internal static List<T> All<T>()
+        {
+            return Active().SelectMany(g => g.components).OfType<T>().ToList();
+        }
+
         private static List<MonoBehaviour> Live()
         {
-            return Active().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.enabled).ToList();
+            return All<MonoBehaviour>().Where(b => b.enabled).ToList();
         }
 
         private static void Phase(string message)

@@ -63,7 +63,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Host.Active().SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+            return Host.All<T>().FirstOrDefault();
         }
     }
 

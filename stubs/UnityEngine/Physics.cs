@@ -123,7 +123,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit { distance = maxDistance };
             bool found = false;
-            foreach (BoxCollider box in Boxes().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0 && !b.Contains(ray.origin)))
+            foreach (BoxCollider box in Host.All<BoxCollider>().Where(b => (layerMask & (1 << b.gameObject.layer)) != 0 && !b.Contains(ray.origin)))
             {
                 float near = 0, far = hitInfo.distance;
                 for (int i = 0; i < 3 && near <= far; i++)
@@ -159,8 +159,8 @@ namespace UnityEngine
         /// </summary>
         internal static void Simulate()
         {
-            List<BoxCollider> boxes = Boxes();
-            List<Rigidbody> bodies = Host.Active().SelectMany(g => g.components).OfType<Rigidbody>().ToList();
+            List<BoxCollider> boxes = Host.All<BoxCollider>();
+            List<Rigidbody> bodies = Host.All<Rigidbody>();
             HashSet<(BoxCollider, BoxCollider)> now = new HashSet<(BoxCollider, BoxCollider)>();
             foreach (Rigidbody body in bodies)
             {
@@ -185,11 +185,6 @@ namespace UnityEngine
             touching = now;
             left.ForEach(p => Tell(p, "OnTriggerExit"));
             entered.ForEach(p => Tell(p, "OnTriggerEnter"));
-        }
-
-        private static List<BoxCollider> Boxes()
-        {
-            return Host.Active().SelectMany(g => g.components).OfType<BoxCollider>().ToList();
         }
 
         private static void PushOut(Rigidbody body, BoxCollider own, BoxCollider other)
