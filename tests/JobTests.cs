@@ -47,6 +47,10 @@ public class JobTests : LevelTest
         Host.Run(2);
         Assert.InRange(Heli.transform.localEulerAngles.y, 60, 120);
         Assert.True(Heli.transform.position.x > 5);
+        Heli.transform.position = new Vector3(0, 0, 600); // off the terrain
+        Model.InitializeModel(Heli.transform); // a start at height zero
+        Host.Step();
+        Assert.InRange(Heli.transform.position.y, -0.1f, 0f); // no lift, and no NaN
     }
 
     [Fact]

@@ -444,8 +444,8 @@ namespace BelvaLia.PhysicsModel
             }
 
             // Height over target, clamped to [0, 1]. At or above the target the upward term is
-            // zero; at or below height zero it is the full target.
-            float progressState = Mathf.Clamp01(transform.position.y / currentHeightForce); // find a progress state
+            // zero; at or below height zero it is the full target. A target of zero has none.
+            float progressState = currentHeightForce != 0.0f ? Mathf.Clamp01(transform.position.y / currentHeightForce) : 1.0f; // find a progress state
             float force = Mathf.Lerp(0.0f, currentHeightForce, 1.0f - progressState); // clamp force in diapozone [0, current_lift]
             // Example: target 100, height 80, EngineValue 1 gives 20·m − 9.8·m = 10.2·m upward.
             // The net force is zero where target − height = 9.8 / EngineValue, so at full engine
