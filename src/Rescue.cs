@@ -31,11 +31,12 @@ public class Rescue : MonoBehaviour
 	}
 		
 	/// <summary>
-	/// A helicopter touching a person hides them and fails the level with code 3.
+	/// A helicopter touching a person hides them and fails the level with code 3, unless the
+	/// person was sent to it to be rescued (their Target is set).
 	/// </summary>
 	void OnTriggerEnter(Collider other)
     {
-        if (other.gameObject.tag == "Player")
+        if (other.gameObject.tag == "Player" && Target == null)
         {
             gameObject.SetActive(false);
             GameManager.Instance.GameLoose(3);
