@@ -13,6 +13,7 @@ public class Fading : MonoBehaviour
 
     void OnEnable()
     {
+        alpha = 1.0f; // each fade starts opaque, so it covers what happens under it
         BeginFade(1);
         StartCoroutine(FadeOut());
     }
