@@ -142,7 +142,7 @@ public class Level
         return placed;
     }
 
-    private static BoxCollider Box(GameObject owner, Vector3 size, bool isTrigger)
+    public static BoxCollider Box(GameObject owner, Vector3 size, bool isTrigger)
     {
         BoxCollider box = owner.AddComponent<BoxCollider>();
         box.size = size;

@@ -106,9 +106,7 @@ public class JobTests : LevelTest
     public void RescueParksTheHelicopterUntilTheAnimationEnds()
     {
         Host.Run(2.5f); // the start's fade is over
-        BoxCollider box = level.Injured[0].gameObject.AddComponent<BoxCollider>(); // a person's box, as the bystander's
-        box.size = new Vector3(2, 2, 2);
-        box.isTrigger = true;
+        Level.Box(level.Injured[0].gameObject, new Vector3(2, 2, 2), true); // a person's box, as the bystander's
         PlaceAndRun(new Vector3(0, 12, -30), 0.02f);
         Assert.Equal(level.RescueZone.HeliPos.position.z, Heli.transform.position.z, 0);
         Assert.False(Heli.enabled);
