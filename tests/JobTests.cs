@@ -107,7 +107,7 @@ public class JobTests : LevelTest
     {
         Host.Run(2.5f); // the start's fade is over
         Level.Box(level.Injured[0].gameObject, new Vector3(2, 2, 2), true); // a person's box, as the bystander's
-        PlaceAndRun(new Vector3(0, 12, -30), 0.02f);
+        PlaceAndRun(new Vector3(0, 12, -30), Time.deltaTime);
         Assert.Equal(level.RescueZone.HeliPos.position.z, Heli.transform.position.z, 0);
         Assert.False(Heli.enabled);
         Assert.True(level.Fading.enabled);
@@ -127,7 +127,7 @@ public class JobTests : LevelTest
     public void ParkingAreaShaderShowsThePlayerInside()
     {
         Assert.Equal("Particles/Multiply", level.ParkingRenderer.material.shader.name);
-        PlaceAndRun(new Vector3(0, 30, 0), 0.02f);
+        PlaceAndRun(new Vector3(0, 30, 0), Time.deltaTime);
         Assert.Equal("Particles/Multiply (Double)", level.ParkingRenderer.material.shader.name);
     }
 

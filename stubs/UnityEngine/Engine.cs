@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float deltaTime => 0.02f;
+        public static float deltaTime => fixedDeltaTime;
         public static float fixedDeltaTime => 0.02f;
         public static float time => Host.frame * deltaTime;
     }
